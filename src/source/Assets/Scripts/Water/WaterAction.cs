@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class WaterAction : MonoBehaviour
+{
+    public int strength;
+    public Gridfield waterGrid;
+}
