@@ -10,6 +10,7 @@ public class MenuScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         canvas = GameObject.Find("Canvas");
+        PopulateMenu();
 
 	}
 	
