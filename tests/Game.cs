@@ -20,6 +20,12 @@ static class Game
         foreach (string line in lines) Program.Run(line);
     }
 
+    // Runs frames until the condition holds, for at most a minute of game time
+    public static void Until(System.Func<bool> condition)
+    {
+        for (int frames = 0; frames < 3000 && !condition(); frames++) Do("wait 0.02");
+    }
+
     public static GameObject Tile(int x, int y) => GameObject.Find("GameManager").GetComponent<Gridfield>().GetTile(x, y);
 
     public static void Point(int x, int y)

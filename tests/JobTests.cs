@@ -136,7 +136,7 @@ public class JobTests
         Assert.True(GameObject.Find("WaveMusic").GetComponent<AudioSource>().isPlaying);
         Assert.False(GameObject.Find("GameManager").GetComponent<TileSelector>().canBuild);
         Assert.True(GameObject.Find("WaterFinish").GetComponent<WaterFinish>().GetArrivedTilesCount() <= 10);
-        while (waves.waveNumber == 1) Do("wait 0.02");
+        Until(() => waves.waveNumber == 2);
         Assert.True(GameObject.Find("MainMusic").GetComponent<AudioSource>().isPlaying);
         Assert.True(GameObject.Find("GameManager").GetComponent<TileSelector>().canBuild);
         Assert.Equal(7.75f, GameObject.Find("WaterFinish").transform.position.x);
@@ -149,7 +149,7 @@ public class JobTests
         Assert.Equal(100, PlayerPrefs.GetInt("Money"));
         All<PlacementProperties>()[1].health = 50;
         WaveControllerScript waves = GameObject.Find("GameManager").GetComponent<WaveControllerScript>();
-        while (waves.waveNumber == 1) Do("wait 0.02");
+        Until(() => waves.waveNumber == 2);
         Assert.Equal(450, PlayerPrefs.GetInt("Money"));
         Text[] income = GameObject.Find("MoneyTexts").GetComponentsInChildren<Text>();
         Assert.Equal(new[] { "$100", "$50", "$100", "$100" }, income.Select(text => text.text));
@@ -189,7 +189,7 @@ public class JobTests
     {
         Play();
         GameObject.Find("GameManager").GetComponent<SceneSwitcher>().wavesUntillNextScene = 2;
-        for (int frames = 0; frames < 2000 && SceneManager.GetActiveScene().name == "Sand"; frames++) Do("wait 0.02");
+        Until(() => SceneManager.GetActiveScene().name != "Sand");
         Assert.Equal("End", SceneManager.GetActiveScene().name);
     }
 
