@@ -31,34 +31,31 @@ public static class Program
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        float[] numbers = new float[words.Length - 1];
-        for (int i = 1; i < words.Length; i++)
-        {
-            if (!float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i - 1])) numbers = null;
-            if (numbers == null) break;
-        }
         int count = words.Length - 1;
+        float[] numbers = new float[count];
+        bool numeric = true;
+        for (int i = 0; i < count; i++) numeric &= float.TryParse(words[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i]);
         switch (words[0])
         {
-            case "wait" when numbers != null && count == 1:
+            case "wait" when numeric && count == 1:
                 Frames((int)Math.Round(numbers[0] / Engine.FrameTime));
                 return;
             case "show" when count == 0:
                 Show();
                 return;
-            case "mouse" when numbers != null && count == 2:
+            case "mouse" when numeric && count == 2:
                 Input.mousePosition = new Vector3(numbers[0], numbers[1]);
                 break;
-            case "click" when numbers != null && count == 1:
+            case "click" when numeric && count == 1:
                 Input.Click((int)numbers[0]);
                 break;
-            case "hold" when numbers != null && count == 1:
+            case "hold" when numeric && count == 1:
                 Input.Hold((int)numbers[0]);
                 break;
-            case "release" when numbers != null && count == 1:
+            case "release" when numeric && count == 1:
                 Input.Release((int)numbers[0]);
                 break;
-            case "scroll" when numbers != null && count == 1:
+            case "scroll" when numeric && count == 1:
                 Input.Scroll(numbers[0]);
                 break;
             case "key" when count == 1:

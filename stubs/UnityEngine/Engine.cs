@@ -56,7 +56,7 @@ namespace UnityEngine
             {
                 foreach (Component component in gameObject.components.ToArray())
                 {
-                    if (!(component is MonoBehaviour behaviour) || !behaviour.enabled || gameObject.destroyed || !gameObject.activeInHierarchy || behaviour.started != !starting) continue;
+                    if (!(component is MonoBehaviour behaviour) || !behaviour.enabled || gameObject.destroyed || !gameObject.activeInHierarchy || behaviour.started == starting) continue;
                     behaviour.started = true;
                     Type type = behaviour.GetType();
                     if (!methods.TryGetValue((type, message), out MethodInfo method))
