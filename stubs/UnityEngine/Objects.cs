@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -155,7 +156,7 @@ namespace UnityEngine
             return default;
         }
 
-        public T[] GetComponents<T>() => components.FindAll(component => component is T).ConvertAll(component => (T)(object)component).ToArray();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         // The components of this object and of its active descendants
         public T[] GetComponentsInChildren<T>()
