@@ -38,7 +38,7 @@ namespace UnityEngine
                 else if (now + 1e-6 >= routine.resumeAt && !Advance(routine)) routines.Remove(routine);
             }
             Call("LateUpdate", false);
-            foreach (GameObject gameObject in toDestroy.ToArray())
+            foreach (GameObject gameObject in toDestroy)
             {
                 gameObject.transform.SetParent(null, false);
                 Remove(gameObject);
@@ -54,8 +54,9 @@ namespace UnityEngine
             bool called = false;
             foreach (GameObject gameObject in objects.ToArray())
             {
-                foreach (Component component in gameObject.components.ToArray())
+                for (int i = 0; i < gameObject.components.Count; i++)
                 {
+                    Component component = gameObject.components[i];
                     if (!(component is MonoBehaviour behaviour) || !behaviour.enabled || gameObject.destroyed || !gameObject.activeInHierarchy || behaviour.started == starting) continue;
                     behaviour.started = true;
                     Type type = behaviour.GetType();
