@@ -36,13 +36,13 @@ public class Currency : MonoBehaviour {
         float income = 0;
         foreach (PlacementProperties i in objects) {
             if (i.type == PlacementProperties.ObjectTypes.Blockade && i.objectName == "House") {
-                    income += ((float) i.health / (float) maximumHealth) * maximumIncome;
+                    income += (i.health / maximumHealth) * maximumIncome;
 
 				GameObject text = Instantiate(moneyFeedbackPrefab);
 				text.GetComponent<MoneyFeedbackBehaviour>().creator = i.transform;
 				text.transform.SetParent(moneyFeedbackHolder, false);
 				text.transform.position = Camera.main.WorldToScreenPoint(i.transform.position);
-				text.GetComponent<Text>().text = "$" + ((int) ((i.health / (float) maximumHealth) * maximumIncome)).ToString();
+				text.GetComponent<Text>().text = "$" + ((int) ((i.health / maximumHealth) * maximumIncome)).ToString();
             }
         }
 

@@ -51,8 +51,8 @@ public class MenuScript : MonoBehaviour {
         switch(state)
         {
             case 0:
-                GameObject startButton = Instantiate(playButton, canvas.transform) as GameObject;
-                GameObject exButton = Instantiate(exitButton, canvas.transform) as GameObject;
+                GameObject startButton = Instantiate(playButton, canvas.transform);
+                GameObject exButton = Instantiate(exitButton, canvas.transform);
 
                 startButton.name = playButton.name;
                 RectTransform startButtonRect = startButton.GetComponent<RectTransform>();
