@@ -25,8 +25,7 @@ public class Currency : MonoBehaviour {
 			if(i.type == PlacementProperties.ObjectTypes.Blockade && i.objectName == "House") houses.Add(i);
 		}
 
-        PlacementProperties memory = (PlacementProperties)houses[0];
-        maximumHealth = (int) memory.health;
+        maximumHealth = (int) ((PlacementProperties)houses[0]).health;
 	}
 
     public void CalculateHouseIncome() {

@@ -5,8 +5,6 @@ public class RandomizeSprite : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int memory = Random.Range(0, randomSprites.Length);
-
-        GetComponent<SpriteRenderer>().sprite = randomSprites[memory];
+        GetComponent<SpriteRenderer>().sprite = randomSprites[Random.Range(0, randomSprites.Length)];
     }
 }

@@ -47,8 +47,7 @@ public class WaterBehaviour : MonoBehaviour
     {
         if(WaterHeight > 0.01f && flowing)
         {
-            float availableFraction = waterHeight;
-            NewDirectionalFlow(availableFraction);
+            NewDirectionalFlow(waterHeight);
         }
 
         if(isOccupied && !occupier.GetComponent<PlacementProperties>().destroyed)

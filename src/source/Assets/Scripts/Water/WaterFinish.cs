@@ -19,8 +19,7 @@ public class WaterFinish : MonoBehaviour
         float snapping = 0.5f;
         for(int i = 0; i < waterIndex.height; i++)
         {
-            GameObject currentTile = null;
-            currentTile = waterIndex.FindTileByPosition(transform.localPosition.x, offset - (snapping * i));
+            GameObject currentTile = waterIndex.FindTileByPosition(transform.localPosition.x, offset - (snapping * i));
             if(currentTile != null)
             {
                 if(currentTile.GetComponent<WaterBehaviour>().WaterHeight > treshold)
